@@ -37,10 +37,29 @@ namespace Tests
             Assert.Equal(expected, new GetSourceXML().ReadData(Write(Order(bank, command)), ref data));
         }
 
+        [Fact]
+        public void ReadData_SameDataSetTakesEachFilesSchema()
+        {
+            GetSourceXML source = new GetSourceXML();
+            DataSet data = new DataSet();
+            Assert.Equal(1, source.ReadData(Write(Order("BOG", "Statement")), ref data));
+            string payment = "<DorvotroBank><Payment><Bank>BOG</Bank><Command>PaymentForeign</Command></Payment></DorvotroBank>";
+            Assert.Equal(5, source.ReadData(Write(payment), ref data));
+        }
+
+        [Fact]
+        public void ReadData_NullDataSetReturnsReadError()
+        {
+            GetSourceXML source = new GetSourceXML();
+            DataSet data = null;
+            Assert.Equal(0, source.ReadData(Write(Order("BOG", "Statement")), ref data));
+            Assert.Contains("Error in read", source.Errordescription);
+        }
+
         [Theory]
         [InlineData(null, "not found")]
         [InlineData("<DorvotroBank><Order>", "Error in read")]
-        [InlineData("<DorvotroBank><Order><Bank>TBC</Bank><Command>Statement</Command></Order></DorvotroBank>", "is not for Bank of Georgia")]
+        [InlineData("<DorvotroBank><Order><Command>Statement</Command><Bank>TBC</Bank></Order></DorvotroBank>", "Contents is [TBC]")]
         [InlineData("<DorvotroBank><Order><Bank>BOG</Bank><Command>statement</Command></Order></DorvotroBank>", "Unrecognize command [STATEMENT]")]
         public void ReadData_ReturnsZeroWithReason(string xml, string reason)
         {

@@ -25,16 +25,12 @@ namespace CytaTor
                 return 0;
             }
 
-            // Tables are emptied of rows and columns so ReadXml rebuilds the schema from this
-            // file; with a null DataSet the ReadXml call below throws.
+            // Tables, relations and constraints are removed so ReadXml infers the schema from this
+            // file alone; with a null DataSet the ReadXml call below throws.
             if (DataSetForImport != null)
             {
                 // first clear DataSet
-                foreach (DataTable t in DataSetForImport.Tables)
-                {
-                    t.Clear();
-                    t.Columns.Clear();
-                }
+                DataSetForImport.Reset();
             }
 
             // load XML file
@@ -55,7 +51,7 @@ namespace CytaTor
                 Errordescription =
                     "ფაილი [DorvotroBank.xml] არ არის გაკუთნილი საქართველოს ბანკისთვის!" + "\n"
                     + "File [DorvotroBank.xml] is not for Bank of Georgia! " + "\r\n"
-                    + " Contents is [" + DataSetForImport.Tables[0].Rows[0][0].ToString().ToUpper() + "]";
+                    + " Contents is [" + DataSetForImport.Tables[0].Rows[0]["Bank"].ToString().ToUpper() + "]";
                 return 0;
             }
 
