@@ -43,7 +43,7 @@ namespace Tests
             GetSourceXML source = new GetSourceXML();
             DataSet data = new DataSet();
             Assert.Equal(1, source.ReadData(Write(Order("BOG", "Statement")), ref data));
-            string payment = "<DorvotroBank><Payment><Bank>BOG</Bank><Command>PaymentForeign</Command></Payment></DorvotroBank>";
+            string payment = "<a><Payment><Bank>BOG</Bank><Command>PaymentForeign</Command></Payment></a>";
             Assert.Equal(5, source.ReadData(Write(payment), ref data));
         }
 
@@ -58,9 +58,10 @@ namespace Tests
 
         [Theory]
         [InlineData(null, "not found")]
-        [InlineData("<DorvotroBank><Order>", "Error in read")]
-        [InlineData("<DorvotroBank><Order><Command>Statement</Command><Bank>TBC</Bank></Order></DorvotroBank>", "Contents is [TBC]")]
-        [InlineData("<DorvotroBank><Order><Bank>BOG</Bank><Command>statement</Command></Order></DorvotroBank>", "Unrecognize command [STATEMENT]")]
+        [InlineData("<a><b>", "Error in read")]
+        [InlineData("<a><b><Command>Statement</Command></b></a>", "has no Bank or Command")]
+        [InlineData("<a><b><Command>Statement</Command><Bank>TBC</Bank></b></a>", "Contents is [TBC]")]
+        [InlineData("<a><b><Bank>BOG</Bank><Command>statement</Command></b></a>", "Unrecognize command [STATEMENT]")]
         public void ReadData_ReturnsZeroWithReason(string xml, string reason)
         {
             string path = xml == null ? Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) : Write(xml);

@@ -45,6 +45,14 @@ namespace CytaTor
             }
 
 
+            // check Bank and Command exist
+            if (DataSetForImport.Tables.Count == 0 || DataSetForImport.Tables[0].Rows.Count == 0
+                || !DataSetForImport.Tables[0].Columns.Contains("Bank") || !DataSetForImport.Tables[0].Columns.Contains("Command"))
+            {
+                Errordescription = "File [" + FilePathAndName + "] has no Bank or Command.";
+                return 0;
+            }
+
             // check bank name
             if (DataSetForImport.Tables[0].Rows[0]["Bank"].ToString().ToUpper() != "BOG")
             {
