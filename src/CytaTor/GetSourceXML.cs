@@ -18,7 +18,7 @@ namespace CytaTor
             // ფაილი დგება გერმანული სამონტაჟო პროგრამის მიერ და იქ მხოლოდ ერთი ცხრილია.
             // If File not exist Return 0
 
-            if (!File.Exists((FilePathAndName)))
+            if (!File.Exists(FilePathAndName))
             {
                 Errordescription = "ფაილი [DorvotroBank.xml] ვერ მოიძებნა" + "\r\n" + "File [DorvotroBank.xml] not found." +
                     "\r\n" + FilePathAndName;
